@@ -30,7 +30,6 @@ namespace Utils
             {
                 if (stream != null) stream.Close();
                 if (res != null) res.Close();
-                if (req != null) req = null;
             }
             return strResult;
         }
